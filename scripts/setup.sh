@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")/.."
 
 missing=""
-for p in mono-devel xvfb xauth libgdiplus mariadb-server; do
+for p in mono-devel xvfb xauth libgdiplus fonts-wqy-microhei mariadb-server; do
     dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
 done
 if [ -n "$missing" ]; then

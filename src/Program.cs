@@ -23,6 +23,7 @@ namespace SOLMEREN.B2I
                 MessageBox.Show("用户不存在！");
                 return;
             }
+            Application.Run(new MainForm(user));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using SOLMEREN.B2I.CommonLib;
 using Xunit;
 
@@ -136,7 +137,8 @@ namespace SOLMEREN.B2I.Tests
         public void RolesByLevelAreThoseOfTheOrgansLevel()
         {
             DataTable dt = dop.GetRolesByLevel("44**02").Tables[0];
-            Assert.Equal("R002", ((DataRow)Assert.Single(dt.Rows))["ROLEID"]);
+            Assert.Contains(dt.Rows.Cast<DataRow>(), r => r["ROLEID"].ToString() == "R002");
+            Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Equal("02", r["INFOCOMMENT"]));
         }
 
         [Fact]
