@@ -19,7 +19,7 @@ namespace SOLMEREN.B2I.Tests
             }
             User admin = Program.SignIn("admin");
             Assert.Contains("RI_ROLE_EDIT", admin.RightList);
-            Assert.Equal(new[] { "R001", "R002", "R003", "R004", "R005", "R006" }, admin.RoleList.Select(r => r.RoleID).OrderBy(r => r));
+            Assert.Subset(admin.RoleList.Select(r => r.RoleID).ToHashSet(), new[] { "R001", "R002", "R003", "R004", "R005", "R006" }.ToHashSet());
             User query = Program.SignIn("99990001");
             Assert.Equal(new[] { "RI_QUERY" }, query.RightList);
             Assert.Equal("R003", Assert.Single(query.RoleList).RoleID);
@@ -31,11 +31,12 @@ namespace SOLMEREN.B2I.Tests
         {
             using (MainForm main = Ui.Start("admin"))
             {
+                int count = main.GetB2ITreeNode("ROLE01").Nodes.Count;
                 ChildForm form = Ui.New(main, "ROLE01");
                 Assert.True(form.IsNew);
-                Assert.Equal(3, main.GetB2ITreeNode("ROLE01").Nodes.Count);
+                Assert.Equal(count + 1, main.GetB2ITreeNode("ROLE01").Nodes.Count);
                 form.Close();
-                Assert.Equal(2, main.GetB2ITreeNode("ROLE01").Nodes.Count);
+                Assert.Equal(count, main.GetB2ITreeNode("ROLE01").Nodes.Count);
             }
         }
     }

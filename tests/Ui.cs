@@ -16,7 +16,12 @@ namespace SOLMEREN.B2I.Tests
     {
         public static MainForm Start(string userID)
         {
-            MainForm main = new MainForm(Program.SignIn(userID));
+            return Start(Program.SignIn(userID));
+        }
+
+        public static MainForm Start(User user)
+        {
+            MainForm main = new MainForm(user);
             main.Show();
             return main;
         }
