@@ -210,6 +210,7 @@ namespace SOLMEREN.B2I
                         dr["INFOEMAIL"] = "";
                         dr["INFOCOMMENT"] = "0";
                         dtUser.Rows.Add(dr);
+                        txtUserID.ReadOnly = false;
                     }
                     else
                     {
