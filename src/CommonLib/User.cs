@@ -15,6 +15,6 @@ namespace SOLMEREN.B2I.CommonLib
         /// <summary>用户可分配的角色：自身角色及其下级角色</summary>
         public List<Role> RoleList { get; set; } = new List<Role>();
         /// <summary>登录时间，CheckTime 据此判断会话是否过期</summary>
-        public DateTime LoginTime { get; set; } = DateTime.Now;
+        public DateTime LoginTime { get; set; }
     }
 }
