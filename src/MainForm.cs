@@ -75,16 +75,25 @@ namespace SOLMEREN.B2I
         {
             foreach (DataRow dr in dtNode.Select("PARENTID = '" + parentID.Replace("'", "''") + "'"))
             {
-                B2ITreeNode node = new B2ITreeNode();
-                node.NodeID = dr["NODEID"].ToString().Trim();
-                node.ParentID = parentID;
-                node.TypeID = dr["TYPEID"].ToString().Trim();
-                node.Content = dr["VALUE"].ToString().Trim();
-                node.DisplayName = dr["DISPLAYNAME"].ToString().Trim();
-                node.Text = node.DisplayName;
-                nodes.Add(node);
+                B2ITreeNode node = AddNode(nodes, dr);
                 AddChildNodes(node.Nodes, node.NodeID, dtNode);
             }
+        }
+
+        /// <summary>
+        /// WBI_NODELIST 的一行加入树
+        /// </summary>
+        private static B2ITreeNode AddNode(TreeNodeCollection nodes, DataRow dr)
+        {
+            B2ITreeNode node = new B2ITreeNode();
+            node.NodeID = dr["NODEID"].ToString().Trim();
+            node.ParentID = dr["PARENTID"].ToString().Trim();
+            node.TypeID = dr["TYPEID"].ToString().Trim();
+            node.Content = dr["VALUE"].ToString().Trim();
+            node.DisplayName = dr["DISPLAYNAME"].ToString().Trim();
+            node.Text = node.DisplayName;
+            nodes.Add(node);
+            return node;
         }
 
         private static List<B2ITreeNode> FindNodes(TreeNodeCollection nodes, Predicate<B2ITreeNode> match, List<B2ITreeNode> found)
@@ -137,12 +146,12 @@ namespace SOLMEREN.B2I
         /// <summary>
         /// 节点及其项目的数据集
         /// </summary>
-        private static DataSet LoadItem(B2ITreeNode node)
+        private static DataSet LoadItem(string nodeID, string typeID, string content)
         {
-            DataSet ds = DataOperate.Query("SELECT * FROM WBI_NODELIST WHERE NODEID = @p0", "WBI_NODELIST", node.NodeID);
-            foreach (string table in ItemTables[node.TypeID])
+            DataSet ds = DataOperate.Query("SELECT * FROM WBI_NODELIST WHERE NODEID = @p0", "WBI_NODELIST", nodeID);
+            foreach (string table in ItemTables[typeID])
             {
-                DataTable dt = DataOperate.Query("SELECT * FROM " + table + " WHERE " + node.TypeID + "ID = @p0", table, node.Content).Tables[0];
+                DataTable dt = DataOperate.Query("SELECT * FROM " + table + " WHERE " + typeID + "ID = @p0", table, content).Tables[0];
                 dt.DataSet.Tables.Remove(dt);
                 ds.Tables.Add(dt);
             }
@@ -156,7 +165,7 @@ namespace SOLMEREN.B2I
         {
             if (ItemTables.ContainsKey(node.TypeID))
             {
-                ShowChildForm(node, LoadItem(node), false);
+                ShowChildForm(node, LoadItem(node.NodeID, node.TypeID, node.Content), false);
             }
         }
 
@@ -170,17 +179,9 @@ namespace SOLMEREN.B2I
             {
                 return;
             }
-            B2ITreeNode node = new B2ITreeNode();
-            node.NodeID = DataOperate.NewNodeID();
-            node.ParentID = parent.NodeID;
-            node.TypeID = type;
-            node.Content = "";
-            node.DisplayName = "新建";
-            node.Text = node.DisplayName;
-            parent.Nodes.Add(node);
-
-            DataSet ds = LoadItem(node);
-            ds.Tables["WBI_NODELIST"].Rows.Add(node.NodeID, node.ParentID, type, "", node.DisplayName);
+            string nodeID = DataOperate.NewNodeID();
+            DataSet ds = LoadItem(nodeID, type, "");
+            B2ITreeNode node = AddNode(parent.Nodes, ds.Tables["WBI_NODELIST"].Rows.Add(nodeID, parent.NodeID, type, "", "新建"));
             if (type == "ROLE")
             {
                 DataRow dr = ds.Tables["WBI_ROLE"].NewRow();
