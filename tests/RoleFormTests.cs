@@ -40,6 +40,25 @@ namespace SOLMEREN.B2I.Tests
         }
 
         [Fact]
+        public void NewRoleOffersOnlyTheMenusAndRightsBothItsParentAndTheOperatorHold()
+        {
+            // T090 holds R002's RI_ORGAN_EDIT, RI_USER_EDIT and RI_QUERY; the parent R090 holds RI_ROLE_EDIT and RI_QUERYS,
+            // M0101 without M01 and M020201 without M0202
+            DataOperate.RunSqlGetData1("INSERT INTO WBI_USER (USERID, ORGID) VALUES ('T090', '44**02'); INSERT INTO WBI_USERROLE VALUES ('T090', 'R002');"
+                + "INSERT INTO WBI_NODELIST VALUES ('ROLE90', 'ROLES', 'ROLE', 'R090', '测试上级');"
+                + "INSERT INTO WBI_ROLEMENU VALUES ('R090', 'M0101'), ('R090', 'M02'), ('R090', 'M020201');"
+                + "INSERT INTO WBI_ROLERIGHT VALUES ('R090', 'RI_ROLE_EDIT'), ('R090', 'RI_QUERYS')", "");
+            using (MainForm main = Ui.Start("T090"))
+            {
+                ChildForm form = Ui.New(main, "ROLE90");
+                TreeNode menu = Assert.Single(Ui.Find<TreeView>(form, "tvRoleMenu").Nodes.Cast<TreeNode>());
+                Assert.Equal("M02", menu.Tag);
+                Assert.Empty(menu.Nodes);
+                Assert.Empty(Rights(form, "listboxUnSelect"));
+            }
+        }
+
+        [Fact]
         public void MenuTreeTicksParentsUnticksChildrenSelectsAllAndExpands()
         {
             using (MainForm main = Ui.Start("admin"))

@@ -99,7 +99,7 @@ namespace SOLMEREN.B2I
                         tn.Text = r["MENUDISPLAYNAME"].ToString().Trim();
                         tn.Tag = r["MENUID"].ToString().Trim();
 
-                        if (!parentRoleMenuRight.Contains(tn.Tag.ToString().Trim()))
+                        if (!parentRoleMenuRight.Contains("'" + tn.Tag.ToString().Trim() + "'"))
                         { 
                             continue; 
                         }
@@ -119,15 +119,11 @@ namespace SOLMEREN.B2I
                     }
                 }
 
-                //取得当前用户的权限 
-                string userRight1 = currentUserRoleRight;
-                if (currentUserRoleRight.Length > parentRoleRight.Length)
-                {
-                    userRight1 = parentRoleRight;
-                }
+                //取得当前用户及上级角色都具有的权限 
                 for (int i = 0; i < OrganData.RightList.Count; i++)
                 {
-                    if (userRight1.Contains(OrganData.RightList[i].RightID.Trim()))
+                    string rightID = "'" + OrganData.RightList[i].RightID.Trim() + "'";
+                    if (currentUserRoleRight.Contains(rightID) && parentRoleRight.Contains(rightID))
                     {
                         Right right = new Right();
                         right.RightID = OrganData.RightList[i].RightID;
@@ -302,7 +298,7 @@ namespace SOLMEREN.B2I
                     tn.Text = r["MENUDISPLAYNAME"].ToString().Trim();
                     tn.Tag = r["MENUID"].ToString().Trim();
 
-                    if (!parentRoleMenuRight.Contains(tn.Tag.ToString().Trim()))
+                    if (!parentRoleMenuRight.Contains("'" + tn.Tag.ToString().Trim() + "'"))
                     {
                         continue;
                     }
