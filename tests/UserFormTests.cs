@@ -47,6 +47,15 @@ namespace SOLMEREN.B2I.Tests
             {
                 Assert.Equal(new[] { "R003" }, Roles(Ui.Open(main, "USER02")));
             }
+            // R002 and the roles below it are none of the head office's level
+            DataOperate.RunSqlGetData1("INSERT INTO WBI_USER (USERID, ORGID) VALUES ('T091', '44**02'); INSERT INTO WBI_USERROLE VALUES ('T091', 'R002')", "");
+            using (MainForm main = Ui.Start("T091"))
+            {
+                ChildForm form = Ui.New(main, "USERS01");
+                Assert.Empty(Roles(form));
+                Box(form, "txtUserRealName").Text = "赵六";
+                Assert.Equal(new[] { "请选择“角色”选项" }, Ui.Save(main));
+            }
         }
 
         [Fact]
@@ -92,8 +101,8 @@ namespace SOLMEREN.B2I.Tests
                 Box(form, "txtInfoQQ").Text = "10001";
                 Box(form, "txtPwd1").Text = "secret";
                 Assert.Empty(Ui.Save(main));
-                Assert.Equal("10001|" + OrganData.EncryptPassword("111111"),
-                    DataOperateTests.Scalar("SELECT CONCAT_WS('|', INFOQQ, USERPASSWORD) FROM WBI_USER WHERE USERID = '99990001'"));
+                Assert.Equal("10001|query|" + OrganData.EncryptPassword("111111"),
+                    DataOperateTests.Scalar("SELECT CONCAT_WS('|', INFOQQ, USERLOGINNAME, USERPASSWORD) FROM WBI_USER WHERE USERID = '99990001'"));
                 Box(form, "txtPwd2").Text = "secret";
                 Assert.Empty(Ui.Save(main));
                 Assert.Equal(OrganData.EncryptPassword("secret"), DataOperateTests.Scalar("SELECT USERPASSWORD FROM WBI_USER WHERE USERID = '99990001'"));

@@ -127,7 +127,7 @@ namespace SOLMEREN.B2I
                 {
                     cmbRole.SelectedValue = curRoleID;
                 }
-                else
+                else if (roleList.Count > 0)
                 {
                     cmbRole.SelectedIndex = 0;
                 }
@@ -161,7 +161,7 @@ namespace SOLMEREN.B2I
                     {
                         cmbRole.SelectedValue = curRoleID;
                     }
-                    else
+                    else if (roleList.Count > 0)
                     {
                         cmbRole.SelectedIndex = 0;
                     }
@@ -291,8 +291,8 @@ namespace SOLMEREN.B2I
                     if (isNew)
                     {
                         dr["USERID"] = txtOrgID.Text.Trim().Substring(0, 4).Replace('*', '9');
+                        dr["USERLOGINNAME"] = txtUserID.Text.Trim();
                     }
-                    dr["USERLOGINNAME"] = txtUserID.Text.Trim();
                     dr["ORGID"] = txtOrgID.Text.Trim();
                     dr["USERREALNAME"] = txtUserRealName.Text.Trim();
                     dr["INFOGENDER"] = cmbGender.SelectedValue.ToString();
@@ -354,6 +354,11 @@ namespace SOLMEREN.B2I
                 {
                     MessageBox.Show(this, "请填写“姓名”选项");
                     txtUserRealName.Focus();
+                    return 0;
+                }
+                if (cmbRole.SelectedValue == null)
+                {
+                    MessageBox.Show(this, "请选择“角色”选项");
                     return 0;
                 }
                 if (isNew && txtPwd1.Text.Trim().Length == 0)
