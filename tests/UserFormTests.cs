@@ -106,7 +106,7 @@ namespace SOLMEREN.B2I.Tests
                 Box(form, "txtPwd2").Text = "secret";
                 Assert.Empty(Ui.Save(main));
                 Assert.Equal(OrganData.EncryptPassword("secret"), DataOperateTests.Scalar("SELECT USERPASSWORD FROM WBI_USER WHERE USERID = '99990001'"));
-                Assert.False(Ui.Find<Button>(form, "button1").Visible);
+                Assert.False(Ui.Find<Button>(form, "btnLogOutAll").Visible);
             }
         }
 
@@ -116,7 +116,7 @@ namespace SOLMEREN.B2I.Tests
             using (MainForm main = Ui.Start("admin"))
             {
                 ChildForm form = Ui.Open(main, "USER02");
-                Assert.Equal(new[] { "操作成功！" }, Ui.Click(form, "button1"));
+                Assert.Equal(new[] { "操作成功！" }, Ui.Click(form, "btnLogOutAll"));
                 Assert.Equal("0", DataOperateTests.Scalar("SELECT COUNT(*) FROM WBI_USER WHERE INFOCOMMENT <> '0'"));
             }
         }

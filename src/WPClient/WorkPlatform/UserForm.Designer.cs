@@ -40,7 +40,7 @@ namespace SOLMEREN.B2I
             this.label1 = new System.Windows.Forms.Label();
             this.txtOrgName = new System.Windows.Forms.TextBox();
             this.comboBoxIfOnline = new System.Windows.Forms.ComboBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnLogOutAll = new System.Windows.Forms.Button();
             this.ICBtn = new System.Windows.Forms.Button();
             this.buttonIcCancel = new System.Windows.Forms.Button();
             this.label4 = new System.Windows.Forms.Label();
@@ -269,15 +269,15 @@ namespace SOLMEREN.B2I
             this.comboBoxIfOnline.Size = new System.Drawing.Size(121, 20);
             this.comboBoxIfOnline.TabIndex = 41;
             // 
-            // button1
+            // btnLogOutAll
             // 
-            this.button1.Location = new System.Drawing.Point(216, 293);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(207, 23);
-            this.button1.TabIndex = 42;
-            this.button1.Text = "将所有用户的在线状态改为离线";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnLogOutAll.Location = new System.Drawing.Point(216, 293);
+            this.btnLogOutAll.Name = "btnLogOutAll";
+            this.btnLogOutAll.Size = new System.Drawing.Size(207, 23);
+            this.btnLogOutAll.TabIndex = 42;
+            this.btnLogOutAll.Text = "将所有用户的在线状态改为离线";
+            this.btnLogOutAll.UseVisualStyleBackColor = true;
+            this.btnLogOutAll.Click += new System.EventHandler(this.btnLogOutAll_Click);
             // 
             // ICBtn
             // 
@@ -324,7 +324,7 @@ namespace SOLMEREN.B2I
             this.ClientSize = new System.Drawing.Size(432, 427);
             this.Controls.Add(this.buttonIcCancel);
             this.Controls.Add(this.ICBtn);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnLogOutAll);
             this.Controls.Add(this.comboBoxIfOnline);
             this.Controls.Add(this.txtOrgName);
             this.Controls.Add(this.label1);
@@ -384,7 +384,7 @@ namespace SOLMEREN.B2I
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox txtOrgName;
         private System.Windows.Forms.ComboBox comboBoxIfOnline;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnLogOutAll;
         private System.Windows.Forms.Button ICBtn;
         private System.Windows.Forms.Button buttonIcCancel;
         private System.Windows.Forms.Label label4;

@@ -38,13 +38,13 @@ namespace SOLMEREN.B2I
             if (this.user.UserID == "admin" || this.user.UserID == "initial")
             {
                 comboBoxIfOnline.Enabled = true;
-                button1.Visible = true;
+                btnLogOutAll.Visible = true;
                 
             }
             else
             {
                 comboBoxIfOnline.Enabled = false;
-                button1.Visible = false;
+                btnLogOutAll.Visible = false;
             }
             if (IsNew)
             {
@@ -65,23 +65,23 @@ namespace SOLMEREN.B2I
         }
         private void CheckUserRight()
         {
-            bool IsPermissed = false;
+            bool isPermitted = false;
             if (user.RightList.Contains("RI_USER_EDIT"))
             {
-                IsPermissed = true;
+                isPermitted = true;
             }
-            cmbRole.Enabled = IsPermissed;
-            txtUserRealName.Enabled = IsPermissed;
-            cmbGender.Enabled = IsPermissed;
-            txtInfoQQ.Enabled = IsPermissed;
-            txtInfoTel.Enabled = IsPermissed;
-            txtInfoMobile.Enabled = IsPermissed;
-            txtInfoEmail.Enabled = IsPermissed;
-            comboBoxIfOnline.Enabled = IsPermissed;
+            cmbRole.Enabled = isPermitted;
+            txtUserRealName.Enabled = isPermitted;
+            cmbGender.Enabled = isPermitted;
+            txtInfoQQ.Enabled = isPermitted;
+            txtInfoTel.Enabled = isPermitted;
+            txtInfoMobile.Enabled = isPermitted;
+            txtInfoEmail.Enabled = isPermitted;
+            comboBoxIfOnline.Enabled = isPermitted;
             if (user.UserID != txtUserID.Text.Trim())
             {
-                txtPwd1.Enabled = IsPermissed;
-                txtPwd2.Enabled = IsPermissed;
+                txtPwd1.Enabled = isPermitted;
+                txtPwd2.Enabled = isPermitted;
             }
             else
             {
@@ -97,12 +97,12 @@ namespace SOLMEREN.B2I
             }
 
             bool IsContained = false;
-            string orgLevel;
+            string orgID;
             string curRoleID = "";
             string parentID = ds.Tables["WBI_NODELIST"].Rows[0]["PARENTID"].ToString().Trim();
-            orgLevel = ((iMainForm.GetB2ITreeNode(parentID).Parent as B2ITreeNode).Content);
+            orgID = (iMainForm.GetB2ITreeNode(parentID).Parent as B2ITreeNode).Content;
             DataOperate dop = DataOperate.GetInstance("");
-            DataSet dsRole = dop.GetRolesByLevel(orgLevel);
+            DataSet dsRole = dop.GetRolesByLevel(orgID);
             List<Role> roleList = new List<Role>();
             for (int i = 0; i < user.RoleList.Count; i++)
             {
@@ -428,7 +428,7 @@ namespace SOLMEREN.B2I
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnLogOutAll_Click(object sender, EventArgs e)
         {
             DataOperate dataOperate = DataOperate.GetInstance("");
             dataOperate.LogOutAlluser();
