@@ -502,8 +502,7 @@ namespace SOLMEREN.B2I.Organ
                         string parentNodeID = this.ds.Tables["WBI_NODELIST"].Rows[0]["PARENTID"].ToString().Trim();
 
                         B2ITreeNode tmpNode = iMainForm.GetB2ITreeNode(parentNodeID);
-                        string iDorg = tmpNode.Content.Trim();
-                        this.txtPOrgID.Text = iDorg.Trim();
+                        this.txtPOrgID.Text = tmpNode.Content.Trim();
 
                         // 上级名称。
                         this.txtPOrgName.Text = this.GetTabText(this.iMainForm.GetTreeNodeDisplayNameByNodeID(parentNodeID).Trim());
@@ -546,8 +545,7 @@ namespace SOLMEREN.B2I.Organ
                     // 基本信息。
                     if (this.dtOrg != null)
                     {
-                        DataRow dr = null;
-                        dr = this.dtOrg.Rows[0];
+                        DataRow dr = this.dtOrg.Rows[0];
                         if (dr != null)
                         {
                             string orgLevel = dr["ORGLEVEL"].ToString().Trim();
@@ -588,16 +586,15 @@ namespace SOLMEREN.B2I.Organ
                             }
                             else
                             {
-                                string iDorg = tmpNode.Content.Trim();
-                                this.txtPOrgID.Text = iDorg.Trim();
+                                this.txtPOrgID.Text = tmpNode.Content.Trim();
                                 this.txtPOrgName.Text = this.GetTabText(this.iMainForm.GetTreeNodeDisplayNameByNodeID(parentNodeID).Trim());
                             }
 
                             #region 上级机构名称以数据表中的值为准
-                            DataRow[] parOrg_s = this.dtOrg.Select("ORGID='" + this.txtPOrgID.Text + "'");
-                            if (parOrg_s != null && parOrg_s.Length > 0)
+                            DataRow[] parOrgRows = this.dtOrg.Select("ORGID='" + this.txtPOrgID.Text + "'");
+                            if (parOrgRows != null && parOrgRows.Length > 0)
                             {
-                                this.txtPOrgName.Text = parOrg_s[0]["ORGNAME"].ToString().Trim();
+                                this.txtPOrgName.Text = parOrgRows[0]["ORGNAME"].ToString().Trim();
                             }
                             #endregion
                             this.cmbLevel.SelectedValue = dr["ORGLEVEL"].ToString().Trim();
@@ -654,7 +651,7 @@ namespace SOLMEREN.B2I.Organ
             return tabText;
         }
 
-        // save the datat to local datatable.
+        // save the data to local datatable.
         private int SaveData()
         {
             try
