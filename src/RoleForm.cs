@@ -30,9 +30,9 @@ namespace SOLMEREN.B2I
         /// <param name="iMainForm">主窗体接口</param>
         /// <param name="nodeID">节点标识</param>
         /// <param name="user">当前用户</param>
-        /// <param name="IsNew">是否新建</param>
-        public RoleForm(IMainForm iMainForm, DataSet ds, string nodeID, User user,bool IsNew)
-            : base(iMainForm, nodeID, user, IsNew)
+        /// <param name="isNew">是否新建</param>
+        public RoleForm(IMainForm iMainForm, DataSet ds, string nodeID, User user,bool isNew)
+            : base(iMainForm, nodeID, user, isNew)
         {
             InitializeComponent(); 
 
@@ -413,10 +413,10 @@ namespace SOLMEREN.B2I
             for (int i = 0; i < listboxSelected.Items.Count; i++)
             {
                 Right right = (Right)listboxSelected.Items[i];
-                DataRow drRight1 = dtROLERIGHT.NewRow();
-                drRight1["ROLEID"] = txtRoleID.Text.Trim();
-                drRight1["RIGHTID"] = right.RightID;
-                dtROLERIGHT.Rows.Add(drRight1);
+                DataRow drRight = dtROLERIGHT.NewRow();
+                drRight["ROLEID"] = txtRoleID.Text.Trim();
+                drRight["RIGHTID"] = right.RightID;
+                dtROLERIGHT.Rows.Add(drRight);
             }
         }
         #endregion
